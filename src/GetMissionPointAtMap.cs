@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Map marker that reads the mission data from a GetMissionPoint on a parent.
+/// </summary>
+public class GetMissionPointAtMap : MonoBehaviour
+{
+    private GetMissionPoint missionInfo;
+    void Start()
+    {
+        missionInfo = GetComponentInParent<GetMissionPoint>();
+    }
+
+    void OnMouseUp()
+    {
+
+    }
+}
