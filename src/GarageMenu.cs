@@ -55,7 +55,8 @@ public class GarageMenu : MonoBehaviour
 	int GetIndexOfLastCar ()
 	{
 		foreach (var shopObject in shopObjects) {
-			
+			if (shopObject.myType == PlayerData.Instance.CurrentSelectedCarType)
+				return System.Array.IndexOf (shopObjects, shopObject);
 		}
 		return 0;
 	}
@@ -123,14 +124,16 @@ public class GarageMenu : MonoBehaviour
   
     void GetCurrentItemInfo()
 	{
-	
+		CarData car = PlayerData.Instance.Cars [shopObjects [curItem].myType];
+		isBought = car.bouth;
+		costText.text = car.price.ToString ();
 	}
     #endregion
 
     #region Button
     public void OnBuyButtonClick()
 	{
-      
+		MenuController.Instance.BuyCar (shopObjects [curItem].myType);
 		OnArrowButtonDown (0);
 	}
     #endregion

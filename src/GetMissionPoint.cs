@@ -12,7 +12,8 @@ public class GetMissionPoint : MonoBehaviour
 
         if (other.CompareTag("Player"))
         {
-
+            GameController.Instance.missionManager.SetCurrentMissionId(missionId);
+            GameController.Instance.missionManager.Initialize();
         }
     }
 }

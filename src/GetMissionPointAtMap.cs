@@ -13,6 +13,7 @@ public class GetMissionPointAtMap : MonoBehaviour
 
     void OnMouseUp()
     {
-
+        GameController.Instance.missionManager.SetCurrentMissionId(missionInfo.missionId);
+        GameController.Instance.missionManager.Initialize();
     }
 }

@@ -18,7 +18,7 @@ public class LevelButton : MonoBehaviour
     }
 
     /// <summary>
-    /// Level is zero-based; the label and name show Level + 1.
+    /// Level is zero-based; the label, the name and the level that a click plays are Level + 1.
     /// </summary>
     public void Set(int Level)
     {
@@ -28,6 +28,6 @@ public class LevelButton : MonoBehaviour
 
         
         // The listener is added on every call, so repeated Set calls stack listeners.
-        GetComponent<Button>().onClick.AddListener(()=>PlayerData.Instance.missionLevel = Level);
+        GetComponent<Button>().onClick.AddListener(()=>GetComponentInParent<LevelsPopup>().LoadLevel(Level + 1));
     }
 }

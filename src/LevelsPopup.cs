@@ -11,9 +11,9 @@ using System.Collections.Generic;
 public class LevelsPopup : MonoBehaviour
 {
 	public RectTransform Levels;
-	public LvlButton PrefabBtn;
+	public LevelButton PrefabBtn;
 	public GridLayoutGroup PrefabBlock;
-	public List<LvlButton> lvl_buttons;
+	public List<LevelButton> lvl_buttons;
 	public Button Forw;
 	public Button Prew;
 	[SerializeField]private bool openAllLevels; 
@@ -37,7 +37,7 @@ public class LevelsPopup : MonoBehaviour
 		Forw.interactable = true;
 		Prew.interactable = false;
 
-		lvl_buttons = new  List<LvlButton> ();
+		lvl_buttons = new  List<LevelButton> ();
 
 		GLG_Block = Instantiate<GridLayoutGroup> (PrefabBlock);
 		GLG_Block.transform.SetParent (Levels);
@@ -56,10 +56,10 @@ public class LevelsPopup : MonoBehaviour
 		GridLayoutGroup g = Levels.GetComponent<GridLayoutGroup> ();
 		int c = 1;
 		for (int i = 1; i <= CountLevels; i++) {
-			LvlButton sct = Instantiate<LvlButton> (PrefabBtn);
+			LevelButton sct = Instantiate<LevelButton> (PrefabBtn);
 			sct.transform.SetParent (GLG_Block.transform);
 			sct.transform.localScale = Vector3.one;
-			sct.Set (i,false);
+			sct.Set (i - 1);
 			// A new page starts after every CountInGroup buttons, but not after the last level.
 			// With CountLevels 30 and CountInGroup 15 this gives exactly 2 pages, not an empty
 			// third one.
@@ -120,7 +120,7 @@ public class LevelsPopup : MonoBehaviour
     public void LoadLevel(int lvl)
     {
 		PlayerData.Instance.missionLevel = lvl;
-		Loading.LoadLevel("game");
+		Loading.LoadLevel("Game");
     }
 	[ContextMenu("Clear")]
 	public void ClearData(){

@@ -73,11 +73,8 @@ public class RaceController : MonoBehaviour
             }
             if (MaxCountBots != 0)
             {
-                // OrderBy returns a new sequence that is thrown away here, so aiController keeps
-                // its order.
-                aiController.OrderBy(x => x.Equals(null));
-                // RemoveRange(5, 6) needs at least 11 entries, or it throws.
-                aiController.RemoveRange(5, 6);
+                // The destroyed cars are still listed, so only the cars tagged Enemy are kept.
+                aiController.RemoveAll(x => x.tag != "Enemy");
             }
             else aiController.Clear();
             aiControllers = aiController.ToArray();

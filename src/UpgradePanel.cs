@@ -16,6 +16,11 @@ public class UpgradePanel : MonoBehaviour
 
     public int curStage = 1;
 
+    void Awake()
+    {
+        Init();
+    }
+
     /// <summary>
     /// Must run before SetStage, which indexes onStages.
     /// </summary>

@@ -1,0 +1,6 @@
+public enum GameMode
+{
+    Career,
+    SingleRide,
+    Racing
+}

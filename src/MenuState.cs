@@ -1,0 +1,6 @@
+public enum MenuState
+{
+    Levels,
+    Shop,
+    Upgrade
+}
