@@ -25,10 +25,10 @@ public class kostilBody : MonoBehaviour
     {        
         while (true)
         {
-            curentVelosVector3 = SelfRigidbody.velocity;
             yield return new WaitForFixedUpdate();
-            // Compares the velocity read before the wait with the one stored after the last
+            // Compares the velocity after the physics step with the one stored after the last
             // correction.
+            curentVelosVector3 = SelfRigidbody.velocity;
             float distansDelta = Vector3.Distance(oldVelosVector3, curentVelosVector3);
             // A jump over the limit cuts the old velocity by downChange; over twice the limit it
             // is cut twice. With 0.9 that is 0.9 or 0.81.

@@ -55,7 +55,7 @@ public class RaceTests : TestGame
     [Fact]
     public void CheckpointsLapsAndPlacesAreCounted()
     {
-        StartRace(GameMode.Career, 1);
+        StartRace(GameMode.Racing, 1);
         RaceController race = Game.raceController;
         Transform bot = race.aiControllers[0].transform;
         bot.position = Checkpoint(1).position - Vector3.forward;
