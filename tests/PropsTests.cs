@@ -84,10 +84,13 @@ public class PropsTests : TestGame
         Assert.Equal("3", Play.Text("GameMenu/StartTimerText"));
         Assert.False(Play.Shown("MissionPoints"));
 
-        Finish();
+        Play.DriveLap(Car);
+        Play.DriveLap(Car);
+        Assert.True(Play.Shown("MissionPoints"));
         points[0].missionId = 2;
         points[0].transform.GetChild(0).SendMessage("OnMouseUp");
         Assert.Equal(Game.raceController.races[2].trackId, Game.missionManager.currentMission);
+        Assert.False(Play.Shown("MissionPoints"));
     }
 
     [Fact]

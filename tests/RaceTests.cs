@@ -74,6 +74,10 @@ public class RaceTests : TestGame
         Assert.Equal(0, race.getPoints[0]);
         Assert.Equal("LAP: 2/2", Play.Text("GameMenu/LapText"));
         Assert.Equal("PLACE: 1/6", Play.Text("GameMenu/PlaceText"));
+        for (int i = 4; i < Scenes.CheckpointCount; i++) Play.DriveInto(bot, Checkpoint(i));
+        Play.DriveLap(bot);
+        Assert.Equal(2, race.laps[1]);
+        Assert.Equal("PLACE: 2/6", Play.Text("GameMenu/PlaceText"));
     }
 
     [Theory]
