@@ -26,7 +26,7 @@ public static class Program
         Play.Frames(Play.FrameTime);
 
         string shown = null;
-        for (int i = 0; i < 100 && !GameController.Instance.player.playerRCC.engineRunning | Play.Shown("GameMenu/StartTimerText"); i++)
+        for (int i = 0; i < 90; i++)
         {
             if (Play.Shown("GameMenu/StartTimerText") && Play.Text("GameMenu/StartTimerText") != shown)
                 Console.WriteLine("Countdown: " + (shown = Play.Text("GameMenu/StartTimerText")));

@@ -10,11 +10,8 @@ public class GMHZ_Show
     /// <summary>No rewarded video is ever ready, unless a test sets it.</summary>
     public static bool IncentivizedAvailable;
 
-    public int shown;
-
     public void ShowNow()
     {
-        shown++;
         Debug.Log("[ad service] an interstitial would show here");
     }
 }
