@@ -12,8 +12,6 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float time { get; internal set; }
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount { get; internal set; }
     }
@@ -61,12 +59,10 @@ namespace UnityEngine
         {
             SceneManagement.SceneManager.LoadPending();
             Time.frameCount++;
-            Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
-            Time.time += Time.deltaTime;
 
             var behaviours = GameObject.all.ToArray().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
-            foreach (var b in behaviours.Where(b => !b.started))
+            foreach (var b in behaviours)
                 if (b.isActiveAndEnabled && !b.started)
                 {
                     b.started = true;

@@ -113,8 +113,6 @@ namespace UnityEngine
         public bool activeSelf { get { return activeSelfFlag; } }
         public bool activeInHierarchy { get { return activeH; } }
 
-        public static GameObject Find(string name) { return all.FirstOrDefault(g => g.activeH && g.name == name); }
-
         internal void Attach(Component c)
         {
             c.gameObject = this;
@@ -293,7 +291,6 @@ namespace UnityEngine
             if (!active) StopAllCoroutines();
         }
 
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class ScriptableObject : Object

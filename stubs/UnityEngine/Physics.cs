@@ -60,17 +60,13 @@ namespace UnityEngine
 
     public struct ContactPoint
     {
-        public Collider thisCollider;
         public Collider otherCollider;
-        public Vector3 point;
     }
 
     public class Collision
     {
         public ContactPoint[] contacts;
         public Collision(params ContactPoint[] contacts) { this.contacts = contacts; }
-        public Collider collider { get { return contacts.Length > 0 ? contacts[0].otherCollider : null; } }
-        public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
     }
 
     public struct RaycastHit
@@ -78,7 +74,6 @@ namespace UnityEngine
         public Vector3 point;
         public float distance;
         public Collider collider;
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public static class Physics
