@@ -60,9 +60,9 @@ public class MenuController : MonoBehaviour
         CarData car = PlayerData.Instance.Cars[type];
         if (PlayerData.HaveGold(car.price))
         {
-            PlayerData.AddGold(-car.price);
+            // AddGold saves the purchase with the gold.
             car.bouth = true;
-            PlayerData.Instance.Save();
+            PlayerData.AddGold(-car.price);
         }
     }
 }

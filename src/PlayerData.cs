@@ -130,9 +130,9 @@ public class PlayerData
                     {
                         data.Cars.Add(car.type, new CarData(car));
                     }
+                    Save();
                 }
                 CurrentSelectedCarType = data.selectedCar;
-                Save();
             }
             return data;
         }
