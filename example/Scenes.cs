@@ -11,7 +11,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
-    public const int TrackCount = 3, CheckpointCount = 6;
+    public const int TrackCount = 3, CheckpointCount = 6, LevelCount = 39;
     static List<KeyValuePair<GameObject, bool>> roots;
 
     public static void Build(string scene)
@@ -115,7 +115,7 @@ public static class Scenes
         levels.Forw = Btn("Forw", levelsGO, () => levels.Swipe(1));
         levels.Prew = Btn("Prew", levelsGO, () => levels.Swipe(-1));
         levels.CountInGroup = 15;
-        levels.CountLevels = 40;
+        levels.CountLevels = LevelCount;
         Btn("ClearButton", levelsGO, levels.ClearData);
         Btn("QuitButton", levelsGO, levels.Quit);
 
@@ -143,7 +143,9 @@ public static class Scenes
             parameter.upgrade = upgrade;
             parameter.value = Label("Value", go);
             parameter.UpgradeButton = Btn("UpgradeButton", go);
-            parameter.Price = Label("Price", parameter.UpgradeButton.gameObject);
+            var priceGroup = Child("Price", parameter.UpgradeButton.gameObject);
+            Child("Icon", priceGroup).AddComponent<Image>();
+            parameter.Price = Label("Value", priceGroup);
             parameter.incremetValue = Label("Increment", parameter.UpgradeButton.gameObject);
             parameter.incremetValue.text = "+50";
             return parameter;
@@ -243,7 +245,7 @@ public static class Scenes
 
         var race = Root("RaceController").AddComponent<RaceController>();
         race.MaxCountBots = 5;
-        race.races = Enumerable.Range(0, 40).Select(i => new Race { trackId = i % TrackCount, lapCount = 2 + i / 20 }).ToArray();
+        race.races = Enumerable.Range(0, LevelCount).Select(i => new Race { trackId = i % TrackCount, lapCount = 2 + i / 20 }).ToArray();
 
         var missionGO = Root("MissionManager");
         var missions = missionGO.AddComponent<MissionManager>();

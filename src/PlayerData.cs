@@ -98,7 +98,8 @@ public class PlayerData
     public static event Action<int> OnGoldChange;
 
     /// <summary>
-    /// Counted from 1. RaceController.races holds maxCountLevels races.
+    /// Counted from 1. maxCountLevels is one past the last level: RaceController.races holds
+    /// maxCountLevels - 1 races.
     /// </summary>
     public int missionLevel = 1;
     public int maxCountLevels = 40;

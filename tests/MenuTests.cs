@@ -42,9 +42,9 @@ public class MenuTests : TestGame
         PlayerData.Instance.highestLevel = 3;
         Play.Open("Menu");
         Play.Click("Canvas/ChooseGameMode/CareerButton");
-        Assert.Equal(new[] { 15, 15, 10 }, Levels.Blocks.Select(b => b.transform.childCount));
+        Assert.Equal(new[] { 15, 15, 9 }, Levels.Blocks.Select(b => b.transform.childCount));
         Assert.Equal("1", Levels.lvl_buttons[0].txt.text);
-        Assert.Equal("40", Levels.lvl_buttons[39].txt.text);
+        Assert.Equal("39", Levels.lvl_buttons[38].txt.text);
         Assert.Equal(new[] { true, true, true, false }, Levels.lvl_buttons.Take(4).Select(b => b.btn.interactable));
         Assert.Equal("closed", Levels.lvl_buttons[3].img.sprite.name);
         Assert.False(Play.Click(Levels.lvl_buttons[3].btn));

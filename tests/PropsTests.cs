@@ -1,5 +1,7 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class PropsTests : TestGame
@@ -120,13 +122,29 @@ public class PropsTests : TestGame
     }
 
     [Fact]
-    public void EditorHelpersSetTheTracksUp()
+    public void EditorHelpersSetTheTracksAndTheUpgradeRowsUp()
     {
         Play.Open("Game");
         MultiMission track = Game.missionManager.missions[0];
         Assert.Equal("BotStartPoints", track.BotStartPoints.name);
         Assert.Equal("Track", track.Track.name);
         Assert.Equal(Enumerable.Range(0, Scenes.CheckpointCount), track.Checkpoints.GetComponentsInChildren<Checkpoint>().Select(c => c.checkpointIndex));
+
+        Play.Open("Menu");
+        foreach (UpgradeParameter row in MenuController.Instance.shopMenu.Upgrades)
+        {
+            Text value = row.value, price = row.Price, increment = row.incremetValue;
+            Button button = row.UpgradeButton;
+            row.value = row.Price = row.incremetValue = null;
+            row.UpgradeButton = null;
+            increment.text = "";
+            typeof(UpgradeParameter).GetMethod("LinkObject", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(row, null);
+            Assert.Same(value, row.value);
+            Assert.Same(price, row.Price);
+            Assert.Same(button, row.UpgradeButton);
+            Assert.Same(increment, row.incremetValue);
+            Assert.Equal("+50", increment.text);
+        }
     }
 
     [Fact]

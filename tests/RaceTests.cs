@@ -183,11 +183,16 @@ public class RaceTests : TestGame
         Play.Frames(Play.FrameTime);
         Assert.True(Play.Shown("Canvas/ChooseGameMode"));
 
-        StartRace(GameMode.Career, 39);
+        StartRace(GameMode.Career, Scenes.LevelCount - 1);
+        Finish();
+        Play.Click("GameMenu/WinMenu/NextButton");
+        Play.Frames(4f);
         Finish();
         Assert.False(Play.Shown("GameMenu/WinMenu/NextButton"));
         Play.Click("GameMenu/WinMenu/MenuButton");
         Assert.True(Play.Shown("Canvas/ChooseGameMode"));
+        Play.Click("Canvas/ChooseGameMode/CareerButton");
+        Assert.True(MenuController.Instance.levelsMenu.lvl_buttons[Scenes.LevelCount - 1].btn.interactable);
     }
 
     [Fact]
