@@ -346,14 +346,13 @@ public class MissionManager : MonoBehaviour
 	private void ActivatePlayer()
 	{
 		isCrachCarsText = false;
-		// These handlers are added on every call and never removed, so a timer end can run
-		// LoseMission once for each time ActivatePlayer has run.
-		GameController.Instance.gameMenu.InGameTimer.TimeEnd += () => 
+		// Each call sets the handlers anew, so a timer end runs LoseMission once.
+		GameController.Instance.gameMenu.InGameTimer.TimeEnd = () => 
 		{
 			GameController.Instance.gameMenu.LoseMenu.GetComponentInChildren<Text>().text = "You have lost the track!";
 			LoseMission();
 		};
-		GameController.Instance.gameMenu.SingleRideTimer.TimeEnd += () =>
+		GameController.Instance.gameMenu.SingleRideTimer.TimeEnd = () =>
 		{
 			GameController.Instance.gameMenu.LoseMenu.GetComponentInChildren<Text>().text = "Time's up!";
 			LoseMission();
@@ -376,14 +375,6 @@ public class MissionManager : MonoBehaviour
 	{
 		GMHZ_Show.Instance.ShowNow();		
 
-		// The highest level only moves up when the player finished the newest open level and it is
-		// not yet the last one.
-		if (PlayerData.Instance.highestLevel < PlayerData.Instance.maxCountLevels - 1)
-		{
-			if (PlayerData.Instance.highestLevel == PlayerData.Instance.missionLevel)
-				PlayerData.Instance.highestLevel++;
-		}
-
 		if (PlayerData.Instance.missionLevel == PlayerData.Instance.maxCountLevels - 1)
 		{
 			GameController.Instance.gameMenu.DeactivateNextMissionButton();
@@ -399,6 +390,14 @@ public class MissionManager : MonoBehaviour
 		// In SingleRide any finish counts as a win; in a race only the first three places do.
 		if (place == 1 || place == 2 || place == 3 || PlayerData.Instance.CurrentGameMode == GameMode.SingleRide)
 		{
+			// The highest level only moves up when the player won the newest open level and it is
+			// not yet the last one.
+			if (PlayerData.Instance.highestLevel < PlayerData.Instance.maxCountLevels - 1)
+			{
+				if (PlayerData.Instance.highestLevel == PlayerData.Instance.missionLevel)
+					PlayerData.Instance.highestLevel++;
+			}
+
 			PlayerData.Instance.missionLevel++;
 
 			// Example race, place 1 after missionLevel becomes 4: extraReward is (3 - 1) * 30 =
@@ -448,6 +447,7 @@ public class MissionManager : MonoBehaviour
 		taskController.Activate(false);
 
 		firstType = MissionManager.MissionType.None;
+		missionIndex = 0;
 		GameController.Instance.gameMenu.SetRestartButtonInMission(false);
 
 	}
@@ -574,12 +574,11 @@ public class MissionManager : MonoBehaviour
 
 	public void StartNextLevel()
 	{
-		// Wraps to the first track after the last; the value is then used as a race index by
-		// SetCurrentMissionId.
-		currentMission++;
-		if (currentMission >= missions.Length)
-			currentMission = 0;
-		SetCurrentMissionId(currentMission);		
+		// Wraps to the first race after the last.
+		raceId++;
+		if (raceId >= GameController.Instance.raceController.races.Length)
+			raceId = 0;
+		SetCurrentMissionId(raceId);		
 		Initialize();
 	}
 

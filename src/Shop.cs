@@ -91,7 +91,7 @@ public class Shop : MonoBehaviour
         var buyAction = new UnityAction(MenuController.Instance.OnBuyButtonClick);
 
         var price = ChooseButton.transform.GetChild(0).GetComponent<Image>();
-        var icon = ChooseButton.transform.GetChild(0).GetComponentInChildren<Image>();
+        var icon = ChooseButton.transform.GetChild(0).GetChild(0).GetComponent<Image>();
         var value = ChooseButton.transform.GetChild(0).GetComponentInChildren<Text>();
         var canBeBought = PlayerData.HaveGold(currentCarData.Value.price);
         var colorActive = ChooseButton.colors.normalColor;

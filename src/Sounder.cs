@@ -126,6 +126,7 @@ public class Sounder : MonoBehaviour
             if (!sources[i].isPlaying)
             {
                 sources[i].clip = clip;
+                sources[i].loop = false;
                 sources[i].volume = volume;
                 sources[i].Play();
                 return;
@@ -134,6 +135,7 @@ public class Sounder : MonoBehaviour
         //Random sound if all sources busy
         AudioSource src = sources[UnityEngine.Random.Range(0, SourcesCount)];
         src.clip = clip;
+        src.loop = false;
         src.volume = volume;
         src.Play();
     }
@@ -160,8 +162,7 @@ public class Sounder : MonoBehaviour
             if (!sources[i].isPlaying)
             {
                 sources[i].clip = clip;
-                // loop is never reset, so a pooled source keeps looping for later Play calls until
-                // it is reset.
+                // Play sets loop back to false when it reuses this source.
                 sources[i].loop = true;
                 sources[i].volume = 1f;
                 sources[i].Play();
@@ -171,6 +172,7 @@ public class Sounder : MonoBehaviour
         //Random sound if all sources busy
         AudioSource src = sources[UnityEngine.Random.Range(0, SourcesCount)];
         src.clip = clip;
+        src.loop = true;
         src.volume = 1f;
         src.Play();
     }

@@ -21,6 +21,11 @@ public class kostilBody : MonoBehaviour
         StartCoroutine(updte());        
     }
 
+    void OnDisable()
+    {
+        StopAllCoroutines();
+    }
+
     IEnumerator updte()
     {        
         while (true)

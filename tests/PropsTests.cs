@@ -57,6 +57,13 @@ public class PropsTests : TestGame
         body.velocity = new Vector3(10, 0, 0);
         Play.Frames(0.2f);
         Assert.Equal(3.6f * 0.81f, body.velocity.x, 3);
+        kostilBody damper = Car.GetComponent<kostilBody>();
+        damper.enabled = false;
+        damper.enabled = true;
+        damper.enabled = false;
+        body.velocity = new Vector3(10, 0, 0);
+        Play.Frames(0.2f);
+        Assert.Equal(10f, body.velocity.x, 3);
     }
 
     [Fact]
@@ -109,6 +116,10 @@ public class PropsTests : TestGame
         Assert.False(sounder.IsPlaying("engine"));
         sounder.StopAll();
         Assert.False(sounder.IsPlaying("crash"));
+        sounder.PlayLoop("crash");
+        sounder.Stop("crash");
+        sounder.Play("click");
+        Assert.False(sounder.GetComponentsInChildren<AudioSource>().Single(source => source.isPlaying).loop);
     }
 
     [Theory]

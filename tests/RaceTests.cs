@@ -100,7 +100,7 @@ public class RaceTests : TestGame
         Assert.Equal(!win, Play.Shown("GameMenu/LoseMenu"));
         Assert.Equal(reward, PlayerData.Gold);
         Assert.Equal(win ? level + 1 : level, PlayerData.Instance.missionLevel);
-        Assert.Equal(level + 1, PlayerData.Instance.highestLevel);
+        Assert.Equal(win ? level + 1 : level, PlayerData.Instance.highestLevel);
         Assert.Equal(ratePrompts, RateUsManager.asked - asked);
         if (win) Assert.Equal(reward.ToString(), Play.Text("GameMenu/WinMenu/RewardText"));
     }
@@ -154,9 +154,16 @@ public class RaceTests : TestGame
     {
         StartRace(GameMode.Career, 1);
         GameController scene = Game;
+        MissionManager missions = Game.missionManager;
+        Mission first = missions.thisMission;
+        missions.thisMultiMission.multiMission = new[] { first, missions.missions[1].multiMission[0] };
         Play.DriveLap(Car);
+        Play.DriveLap(Car);
+        Assert.NotSame(first, missions.thisMission);
         Play.Click("GameMenu/RestartButton");
         Assert.Same(scene, Game);
+        Assert.Same(first, missions.thisMission);
+        Assert.Single(Game.gameMenu.InGameTimer.TimeEnd.GetInvocationList());
         Assert.Equal("LAP: 1/2", Play.Text("GameMenu/LapText"));
         Assert.Equal("3", Play.Text("GameMenu/StartTimerText"));
         Play.Frames(4f);
@@ -193,6 +200,10 @@ public class RaceTests : TestGame
         Assert.True(Play.Shown("Canvas/ChooseGameMode"));
         Play.Click("Canvas/ChooseGameMode/CareerButton");
         Assert.True(MenuController.Instance.levelsMenu.lvl_buttons[Scenes.LevelCount - 1].btn.interactable);
+
+        StartRace(GameMode.Career, 21);
+        Game.missionManager.StartNextLevel();
+        Assert.Equal("LAP: 1/3", Play.Text("GameMenu/LapText"));
     }
 
     [Fact]
