@@ -47,19 +47,13 @@ public class LevelsPopup : MonoBehaviour
 		GLG_Block.gameObject.SetActive (true);
 
 		Blocks.Add (GLG_Block.gameObject);
-		
 
-		Vector2 size = Levels.sizeDelta;
-
-      
-
-		GridLayoutGroup g = Levels.GetComponent<GridLayoutGroup> ();
 		int c = 1;
 		for (int i = 1; i <= CountLevels; i++) {
-			LevelButton sct = Instantiate<LevelButton> (PrefabBtn);
-			sct.transform.SetParent (GLG_Block.transform);
-			sct.transform.localScale = Vector3.one;
-			sct.Set (i - 1);
+			LevelButton levelButton = Instantiate<LevelButton> (PrefabBtn);
+			levelButton.transform.SetParent (GLG_Block.transform);
+			levelButton.transform.localScale = Vector3.one;
+			levelButton.Set (i - 1);
 			// A new page starts after every CountInGroup buttons, but not after the last level.
 			// With CountLevels 30 and CountInGroup 15 this gives exactly 2 pages, not an empty
 			// third one.
@@ -75,7 +69,7 @@ public class LevelsPopup : MonoBehaviour
 				Blocks.Add (GLG_Block.gameObject);
 			}
 			
-			lvl_buttons.Add (sct);
+			lvl_buttons.Add (levelButton);
 		}
         OpenLevels();
 	}

@@ -34,7 +34,7 @@ public class MissionManager : MonoBehaviour
 		private set;
 	}
 
-	public MissionManager.MissionType currentMissionType
+	public MissionType currentMissionType
 	{
 		get;
 		private set;
@@ -54,7 +54,7 @@ public class MissionManager : MonoBehaviour
 	private int rewardStep = 20;
 	private int addedPoint = 50;
 
-	private MissionManager.MissionType firstType;
+	private MissionType firstType;
 
 	private bool isCrachCarsText;
 
@@ -171,12 +171,12 @@ public class MissionManager : MonoBehaviour
 
 		if (typeBounding == TypeBounding.Both || typeBounding == TypeBounding.Renderer)
 		{
-			limits.AddRange(trans.GetComponentsInChildren<SkinnedMeshRenderer>().Select(r => r.bounds).ToList());
-			limits.AddRange(trans.GetComponentsInChildren<MeshRenderer>().Select(r => r.bounds).ToList());
+			limits.AddRange(trans.GetComponentsInChildren<SkinnedMeshRenderer>().Select(r => r.bounds));
+			limits.AddRange(trans.GetComponentsInChildren<MeshRenderer>().Select(r => r.bounds));
 		}
 		if (typeBounding == TypeBounding.Both || typeBounding == TypeBounding.Collider)
 		{
-			limits.AddRange(trans.GetComponentsInChildren<Collider>().Select(r => r.bounds).ToList());
+			limits.AddRange(trans.GetComponentsInChildren<Collider>().Select(r => r.bounds));
 		}
 
 		// Max and Min throw on an empty sequence, so the transform must have at least one renderer
@@ -214,7 +214,7 @@ public class MissionManager : MonoBehaviour
 		Vector3 pointLeft = GetTerrainPoint(pLeft);
 		Vector3 SegmentPoint1;
 		Vector3 SegmentPoint2;
-		bool lineIntersaction = CalculateLineLineIntersection(pointFwd, pointBack, pointRight, pointLeft, out SegmentPoint1, out SegmentPoint2);
+		CalculateLineLineIntersection(pointFwd, pointBack, pointRight, pointLeft, out SegmentPoint1, out SegmentPoint2);
 		Vector3 pointIntersaction;
 		// The two lines rarely cross exactly, so the higher of the two closest points is used,
 		// keeping the car from sinking into the ground.
@@ -362,10 +362,10 @@ public class MissionManager : MonoBehaviour
 
 		switch (currentMissionType)
 		{
-			case MissionManager.MissionType.CrashCars:
+			case MissionType.CrashCars:
 				isCrachCarsText = false;
 				break;
-			case MissionManager.MissionType.GetFinish:
+			case MissionType.GetFinish:
 				GameController.Instance.gameMenu.SetRestartButtonInMission(true);
 				break;
 		}
@@ -446,7 +446,7 @@ public class MissionManager : MonoBehaviour
 		DeactivateMissionObjects();
 		taskController.Activate(false);
 
-		firstType = MissionManager.MissionType.None;
+		firstType = MissionType.None;
 		missionIndex = 0;
 		GameController.Instance.gameMenu.SetRestartButtonInMission(false);
 

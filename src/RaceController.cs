@@ -113,9 +113,7 @@ public class RaceController : MonoBehaviour
             // steerHelper rises by the raw id.
             aiControllers[i].GetComponent<RCCCarControllerV2>().maxspeed = aiControllers[i].GetComponent<RCCCarControllerV2>().maxspeed + ((raceId * 1.5f) - 20f);
             aiControllers[i].GetComponent<RCCCarControllerV2>().engineTorque = aiControllers[i].GetComponent<RCCCarControllerV2>().engineTorque + ((raceId * 100f) - 300f);
-            float steerAdd = raceId;
-            steerAdd = steerAdd * 1;
-            aiControllers[i].GetComponent<RCCCarControllerV2>().steerHelper= aiControllers[i].GetComponent<RCCCarControllerV2>().steerHelper + steerAdd;
+            aiControllers[i].GetComponent<RCCCarControllerV2>().steerHelper= aiControllers[i].GetComponent<RCCCarControllerV2>().steerHelper + raceId;
         }
     }
 

@@ -12,8 +12,7 @@ public class SuccesMissionIds : MonoBehaviour {
 	
     public void SetSuccesIds()
     {
-        // missionsCount is unused; ids simply follow child order from 0.
-        int missionsCount = GameController.Instance.missionManager.missions.Length;
+        // Ids simply follow child order from 0.
         for (int i = 0; i < missions.Length; i++)
         {
             missions[i].missionId = i;
