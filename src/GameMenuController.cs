@@ -313,8 +313,9 @@ public class GameMenuController : MonoBehaviour
 
     public void OnNextLevelButtonClick()
     {
-        // From mission level 40 on, this returns to the menu instead of loading another level.
-        if (PlayerData.Instance.missionLevel >= 40)
+        // From mission level maxCountLevels on, this returns to the menu instead of loading another
+        // level.
+        if (PlayerData.Instance.missionLevel >= PlayerData.Instance.maxCountLevels)
         {
             Loading.LoadLevel("Menu");
         }
